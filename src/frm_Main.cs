@@ -1134,18 +1134,7 @@ namespace LFS_Tune
             if (FileDlgOpen.ShowDialog() == DialogResult.OK & FileDlgOpen.FileName != "")
             {
                 carPreset = mod_LFS.LoadCarPreset(FileDlgOpen.FileName);
-                txt_Engine.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.EngineSize == 0f, "Unkown", carPreset.EngineSize)));
-                txt_Engine.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.EngineSize == 0f, false, true)));
-                cmb_Engine.SelectedIndex = carPreset.Engine;
-                cmb_Cylinder.SelectedIndex = carPreset.Cylinder;
-                cmb_DriveTrain.SelectedIndex = carPreset.DriveTrain;
-                txt_HorsePower.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.HorsePower == 0f, "Unkown", carPreset.HorsePower)));
-                txt_HorsePower.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.HorsePower == 0f, false, true)));
-                txt_Torque.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Torque == 0f, "Unkown", carPreset.Torque)));
-                txt_Torque.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Torque == 0f, false, true)));
-                txt_Powerband.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Powerband == 0f, "Unkown", carPreset.Powerband)));
-                txt_Powerband.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Powerband == 0f, false, true)));
-                check_Turbo.Checked = carPreset.Turbo != 0;
+                ShowCarPreset(carPreset);
                 txt_Comment.Text = carPreset.strComment;
                 FileDlgOpen.FileName = "";
             }
@@ -1159,16 +1148,82 @@ namespace LFS_Tune
             FileDlgSave.FileName = "*." + Strings.LCase(mod_LFS.strCurrentCar) + ".ltcp";
             if (FileDlgSave.ShowDialog() == DialogResult.OK & FileDlgSave.FileName != "")
             {
-                carPreset.EngineSize = Conversions.ToSingle(txt_Engine.Text);
-                carPreset.HorsePower = Conversions.ToSingle(txt_HorsePower.Text);
-                carPreset.Powerband = Conversions.ToSingle(txt_Powerband.Text);
-                carPreset.Torque = Conversions.ToSingle(txt_Torque.Text);
-                carPreset.Turbo = Conversions.ToByte(check_Turbo.Checked);
-                carPreset.Cylinder = checked((byte)cmb_Cylinder.SelectedIndex);
-                carPreset.Engine = checked((byte)cmb_Engine.SelectedIndex);
-                carPreset.DriveTrain = checked((byte)cmb_DriveTrain.SelectedIndex);
-                carPreset.strComment = txt_Comment.Text;
+                carPreset = GetCarPreset();
                 mod_LFS.SaveCarPreset(FileDlgSave.FileName, carPreset);
+            }
+        }
+
+        private void ShowCarPreset(mod_LFS.TCarPreset carPreset)
+        {
+            txt_Engine.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.EngineSize == 0f, "Unkown", carPreset.EngineSize)));
+            txt_Engine.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.EngineSize == 0f, false, true)));
+            cmb_Engine.SelectedIndex = carPreset.Engine;
+            cmb_Cylinder.SelectedIndex = carPreset.Cylinder;
+            cmb_DriveTrain.SelectedIndex = carPreset.DriveTrain;
+            txt_HorsePower.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.HorsePower == 0f, "Unkown", carPreset.HorsePower)));
+            txt_HorsePower.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.HorsePower == 0f, false, true)));
+            txt_Torque.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Torque == 0f, "Unkown", carPreset.Torque)));
+            txt_Torque.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Torque == 0f, false, true)));
+            txt_Powerband.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Powerband == 0f, "Unkown", carPreset.Powerband)));
+            txt_Powerband.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Powerband == 0f, false, true)));
+            check_Turbo.Checked = carPreset.Turbo != 0;
+        }
+
+        private mod_LFS.TCarPreset GetCarPreset()
+        {
+            mod_LFS.TCarPreset carPreset;
+            carPreset.EngineSize = Conversions.ToSingle(txt_Engine.Text);
+            carPreset.HorsePower = Conversions.ToSingle(txt_HorsePower.Text);
+            carPreset.Powerband = Conversions.ToSingle(txt_Powerband.Text);
+            carPreset.Torque = Conversions.ToSingle(txt_Torque.Text);
+            carPreset.Turbo = (byte)(check_Turbo.Checked ? 1 : 0);
+            carPreset.Cylinder = checked((byte)cmb_Cylinder.SelectedIndex);
+            carPreset.Engine = checked((byte)cmb_Engine.SelectedIndex);
+            carPreset.DriveTrain = checked((byte)cmb_DriveTrain.SelectedIndex);
+            carPreset.strComment = txt_Comment.Text;
+            return carPreset;
+        }
+
+        private void WriteCarSetting()
+        {
+            mod_LFS.WriteCarSetting(GetCarPreset());
+        }
+
+        private void timer_LFS_Tick(object sender, EventArgs e)
+        {
+            Process[] arrProcess = Process.GetProcessesByName("LFS");
+            if (arrProcess.Length == 0)
+            {
+                if (mod_LFS.lngProcessHandle != IntPtr.Zero)
+                {
+                    mod_LFS.CloseHandle(mod_LFS.lngProcessHandle);
+                    mod_LFS.lngProcessHandle = IntPtr.Zero;
+                }
+
+                strLastCar = "";
+                DisplayError("LFS is not running, please start LFS.");
+                return;
+            }
+
+            if (mod_LFS.lngProcessHandle == IntPtr.Zero)
+            {
+                mod_LFS.lngProcessHandle = mod_LFS.OpenProcess(mod_LFS.PROCESS_ALL_ACCESS, false, arrProcess[0].Id);
+            }
+
+            mod_LFS.strCurrentCar = mod_LFS.ReadCurrentCar();
+            string strCarName = mod_LFS.ReadSetting("Cars", mod_LFS.strCurrentCar);
+            if (strCarName == "")
+            {
+                strLastCar = "";
+                DisplayError("The car " + mod_LFS.strCurrentCar + " is not supported, please add it to Settings.ini.");
+            }
+            else if (mod_LFS.strCurrentCar != strLastCar)
+            {
+                ShowCarPreset(mod_LFS.ReadCarSetting());
+                frame_Main.Text = "Settings - " + strCarName;
+                DisplayError("", true);
+                cmd_Apply.Enabled = false;
+                strLastCar = mod_LFS.strCurrentCar;
             }
         }
 
