@@ -1172,10 +1172,10 @@ namespace LFS_Tune
         private mod_LFS.TCarPreset GetCarPreset()
         {
             mod_LFS.TCarPreset carPreset;
-            carPreset.EngineSize = Conversions.ToSingle(txt_Engine.Text);
-            carPreset.HorsePower = Conversions.ToSingle(txt_HorsePower.Text);
-            carPreset.Powerband = Conversions.ToSingle(txt_Powerband.Text);
-            carPreset.Torque = Conversions.ToSingle(txt_Torque.Text);
+            carPreset.EngineSize = Conversions.ToSingle(Interaction.IIf(txt_Engine.Text == "Unkown", 0f, txt_Engine.Text));
+            carPreset.HorsePower = Conversions.ToSingle(Interaction.IIf(txt_HorsePower.Text == "Unkown", 0f, txt_HorsePower.Text));
+            carPreset.Powerband = Conversions.ToSingle(Interaction.IIf(txt_Powerband.Text == "Unkown", 0f, txt_Powerband.Text));
+            carPreset.Torque = Conversions.ToSingle(Interaction.IIf(txt_Torque.Text == "Unkown", 0f, txt_Torque.Text));
             carPreset.Turbo = (byte)(check_Turbo.Checked ? 1 : 0);
             carPreset.Cylinder = checked((byte)cmb_Cylinder.SelectedIndex);
             carPreset.Engine = checked((byte)cmb_Engine.SelectedIndex);

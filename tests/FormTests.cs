@@ -158,6 +158,7 @@ namespace LFS_Tune.Tests
             Process game = StartGame();
             try
             {
+                PokeImage(0x18, BitConverter.GetBytes(0f));
                 using (frm_Main form = ShowForm())
                 {
                     Tick(form);
@@ -170,6 +171,7 @@ namespace LFS_Tune.Tests
 
                     byte[] bytSample = File.ReadAllBytes(Path.Combine(strStubs, "sample.mem"));
                     Array.Copy(BitConverter.GetBytes(300f), 0, bytSample, 0x14, 4);
+                    Array.Copy(BitConverter.GetBytes(0f), 0, bytSample, 0x18, 4);
                     bytSample[0x22] = 2;
                     Assert.Equal(bytSample, File.ReadAllBytes(strImage));
 
