@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
@@ -1155,17 +1154,17 @@ namespace LFS_Tune
 
         private void ShowCarPreset(mod_LFS.TCarPreset carPreset)
         {
-            txt_Engine.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.EngineSize == 0f, "Unkown", carPreset.EngineSize)));
-            txt_Engine.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.EngineSize == 0f, false, true)));
+            txt_Engine.Text = Conversions.ToString(Interaction.IIf(carPreset.EngineSize == 0f, "Unkown", carPreset.EngineSize));
+            txt_Engine.Enabled = Conversions.ToBoolean(Interaction.IIf(carPreset.EngineSize == 0f, false, true));
             cmb_Engine.SelectedIndex = carPreset.Engine;
             cmb_Cylinder.SelectedIndex = carPreset.Cylinder;
             cmb_DriveTrain.SelectedIndex = carPreset.DriveTrain;
-            txt_HorsePower.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.HorsePower == 0f, "Unkown", carPreset.HorsePower)));
-            txt_HorsePower.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.HorsePower == 0f, false, true)));
-            txt_Torque.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Torque == 0f, "Unkown", carPreset.Torque)));
-            txt_Torque.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Torque == 0f, false, true)));
-            txt_Powerband.Text = Conversions.ToString(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Powerband == 0f, "Unkown", carPreset.Powerband)));
-            txt_Powerband.Enabled = Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(Interaction.IIf(carPreset.Powerband == 0f, false, true)));
+            txt_HorsePower.Text = Conversions.ToString(Interaction.IIf(carPreset.HorsePower == 0f, "Unkown", carPreset.HorsePower));
+            txt_HorsePower.Enabled = Conversions.ToBoolean(Interaction.IIf(carPreset.HorsePower == 0f, false, true));
+            txt_Torque.Text = Conversions.ToString(Interaction.IIf(carPreset.Torque == 0f, "Unkown", carPreset.Torque));
+            txt_Torque.Enabled = Conversions.ToBoolean(Interaction.IIf(carPreset.Torque == 0f, false, true));
+            txt_Powerband.Text = Conversions.ToString(Interaction.IIf(carPreset.Powerband == 0f, "Unkown", carPreset.Powerband));
+            txt_Powerband.Enabled = Conversions.ToBoolean(Interaction.IIf(carPreset.Powerband == 0f, false, true));
             check_Turbo.Checked = carPreset.Turbo != 0;
         }
 
