@@ -367,16 +367,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = timer_LFS_Tick;
                 if (_timer_LFS is not null)
                 {
-                    _timer_LFS.Tick -= value1;
+                    _timer_LFS.Tick -= timer_LFS_Tick;
                 }
 
                 _timer_LFS = value;
                 if (_timer_LFS is not null)
                 {
-                    _timer_LFS.Tick += value1;
+                    _timer_LFS.Tick += timer_LFS_Tick;
                 }
             }
         }
@@ -449,16 +448,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = check_Turbo_CheckedChanged;
                 if (_check_Turbo is not null)
                 {
-                    _check_Turbo.CheckedChanged -= value1;
+                    _check_Turbo.CheckedChanged -= check_Turbo_CheckedChanged;
                 }
 
                 _check_Turbo = value;
                 if (_check_Turbo is not null)
                 {
-                    _check_Turbo.CheckedChanged += value1;
+                    _check_Turbo.CheckedChanged += check_Turbo_CheckedChanged;
                 }
             }
         }
@@ -477,16 +475,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = cmb_DriveTrain_SelectedIndexChanged;
                 if (_cmb_DriveTrain is not null)
                 {
-                    _cmb_DriveTrain.SelectedIndexChanged -= value1;
+                    _cmb_DriveTrain.SelectedIndexChanged -= cmb_DriveTrain_SelectedIndexChanged;
                 }
 
                 _cmb_DriveTrain = value;
                 if (_cmb_DriveTrain is not null)
                 {
-                    _cmb_DriveTrain.SelectedIndexChanged += value1;
+                    _cmb_DriveTrain.SelectedIndexChanged += cmb_DriveTrain_SelectedIndexChanged;
                 }
             }
         }
@@ -523,19 +520,17 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                KeyPressEventHandler value1 = txt_Engine_KeyPress;
-                EventHandler value2 = txt_Engine_TextChanged;
                 if (_txt_Engine is not null)
                 {
-                    _txt_Engine.KeyPress -= value1;
-                    _txt_Engine.TextChanged -= value2;
+                    _txt_Engine.KeyPress -= txt_Engine_KeyPress;
+                    _txt_Engine.TextChanged -= txt_Engine_TextChanged;
                 }
 
                 _txt_Engine = value;
                 if (_txt_Engine is not null)
                 {
-                    _txt_Engine.KeyPress += value1;
-                    _txt_Engine.TextChanged += value2;
+                    _txt_Engine.KeyPress += txt_Engine_KeyPress;
+                    _txt_Engine.TextChanged += txt_Engine_TextChanged;
                 }
             }
         }
@@ -572,16 +567,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = cmb_Cylinder_SelectedIndexChanged;
                 if (_cmb_Cylinder is not null)
                 {
-                    _cmb_Cylinder.SelectedIndexChanged -= value1;
+                    _cmb_Cylinder.SelectedIndexChanged -= cmb_Cylinder_SelectedIndexChanged;
                 }
 
                 _cmb_Cylinder = value;
                 if (_cmb_Cylinder is not null)
                 {
-                    _cmb_Cylinder.SelectedIndexChanged += value1;
+                    _cmb_Cylinder.SelectedIndexChanged += cmb_Cylinder_SelectedIndexChanged;
                 }
             }
         }
@@ -600,16 +594,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = cmb_Engine_SelectedIndexChanged;
                 if (_cmb_Engine is not null)
                 {
-                    _cmb_Engine.SelectedIndexChanged -= value1;
+                    _cmb_Engine.SelectedIndexChanged -= cmb_Engine_SelectedIndexChanged;
                 }
 
                 _cmb_Engine = value;
                 if (_cmb_Engine is not null)
                 {
-                    _cmb_Engine.SelectedIndexChanged += value1;
+                    _cmb_Engine.SelectedIndexChanged += cmb_Engine_SelectedIndexChanged;
                 }
             }
         }
@@ -628,16 +621,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = cmd_Load_Click;
                 if (_cmd_Load is not null)
                 {
-                    _cmd_Load.Click -= value1;
+                    _cmd_Load.Click -= cmd_Load_Click;
                 }
 
                 _cmd_Load = value;
                 if (_cmd_Load is not null)
                 {
-                    _cmd_Load.Click += value1;
+                    _cmd_Load.Click += cmd_Load_Click;
                 }
             }
         }
@@ -656,16 +648,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = cmd_Save_Click;
                 if (_cmd_Save is not null)
                 {
-                    _cmd_Save.Click -= value1;
+                    _cmd_Save.Click -= cmd_Save_Click;
                 }
 
                 _cmd_Save = value;
                 if (_cmd_Save is not null)
                 {
-                    _cmd_Save.Click += value1;
+                    _cmd_Save.Click += cmd_Save_Click;
                 }
             }
         }
@@ -684,16 +675,15 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = cmd_Apply_Click;
                 if (_cmd_Apply is not null)
                 {
-                    _cmd_Apply.Click -= value1;
+                    _cmd_Apply.Click -= cmd_Apply_Click;
                 }
 
                 _cmd_Apply = value;
                 if (_cmd_Apply is not null)
                 {
-                    _cmd_Apply.Click += value1;
+                    _cmd_Apply.Click += cmd_Apply_Click;
                 }
             }
         }
@@ -730,19 +720,17 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                KeyPressEventHandler value1 = txt_Powerband_KeyPress;
-                EventHandler value2 = txt_Powerband_TextChanged;
                 if (_txt_Powerband is not null)
                 {
-                    _txt_Powerband.KeyPress -= value1;
-                    _txt_Powerband.TextChanged -= value2;
+                    _txt_Powerband.KeyPress -= txt_Powerband_KeyPress;
+                    _txt_Powerband.TextChanged -= txt_Powerband_TextChanged;
                 }
 
                 _txt_Powerband = value;
                 if (_txt_Powerband is not null)
                 {
-                    _txt_Powerband.KeyPress += value1;
-                    _txt_Powerband.TextChanged += value2;
+                    _txt_Powerband.KeyPress += txt_Powerband_KeyPress;
+                    _txt_Powerband.TextChanged += txt_Powerband_TextChanged;
                 }
             }
         }
@@ -779,19 +767,17 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                KeyPressEventHandler value1 = txt_Torque_KeyPress;
-                EventHandler value2 = txt_Torque_TextChanged;
                 if (_txt_Torque is not null)
                 {
-                    _txt_Torque.KeyPress -= value1;
-                    _txt_Torque.TextChanged -= value2;
+                    _txt_Torque.KeyPress -= txt_Torque_KeyPress;
+                    _txt_Torque.TextChanged -= txt_Torque_TextChanged;
                 }
 
                 _txt_Torque = value;
                 if (_txt_Torque is not null)
                 {
-                    _txt_Torque.KeyPress += value1;
-                    _txt_Torque.TextChanged += value2;
+                    _txt_Torque.KeyPress += txt_Torque_KeyPress;
+                    _txt_Torque.TextChanged += txt_Torque_TextChanged;
                 }
             }
         }
@@ -810,19 +796,17 @@ namespace LFS_Tune
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler value1 = txt_HorsePower_TextChanged;
-                KeyPressEventHandler value2 = txt_HP_KeyPress;
                 if (_txt_HorsePower is not null)
                 {
-                    _txt_HorsePower.TextChanged -= value1;
-                    _txt_HorsePower.KeyPress -= value2;
+                    _txt_HorsePower.TextChanged -= txt_HorsePower_TextChanged;
+                    _txt_HorsePower.KeyPress -= txt_HP_KeyPress;
                 }
 
                 _txt_HorsePower = value;
                 if (_txt_HorsePower is not null)
                 {
-                    _txt_HorsePower.TextChanged += value1;
-                    _txt_HorsePower.KeyPress += value2;
+                    _txt_HorsePower.TextChanged += txt_HorsePower_TextChanged;
+                    _txt_HorsePower.KeyPress += txt_HP_KeyPress;
                 }
             }
         }
